@@ -73,4 +73,20 @@ namespace WelvaTix
         }
 
     }
+
+    /// <summary>
+    /// Index of the "Search in" choice: 0 is this folder only.
+    /// </summary>
+    public static class SearchInIndexTypes
+    {
+        public const int SearchInFolder = 0;
+    }
+
+    /// <summary>
+    /// Index of the "Rename" choice: 0 is files.
+    /// </summary>
+    public static class ApplyToIndexTypes
+    {
+        public const int FileOnly = 0;
+    }
 }
