@@ -85,12 +85,4 @@ namespace WelvaTix.RenameMethods
             return replaceVerify;
         }
     }
-
-    public class MethodReplaceNCharsVM : MethodVM
-    {
-        public int StartPos { get { return Get<int>(); } set { Set(value); } }
-        public bool CountFromStart { get { return Get<bool>(); } set { Set(value); } }
-        public bool CountFromEnd { get { return Get<bool>(); } set { Set(value); } }
-        public int NumberOfChars { get { return Get<int>(); } set { Set(value); } }
-    }
 }
