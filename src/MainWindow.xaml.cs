@@ -559,19 +559,19 @@ namespace WelvaTix
                 switch (searchVM.FileSizeUnit)
                 {
                     case 1: // KB
-                        searchVM.CalculatedFileSize = searchVM.FileSize * 1024;
+                        searchVM.CalculatedFileSize = (long)searchVM.FileSize * 1024;
                         break;
 
                     case 2: // MB
-                        searchVM.CalculatedFileSize = searchVM.FileSize * 1024 * 1024;
+                        searchVM.CalculatedFileSize = (long)searchVM.FileSize * 1024 * 1024;
                         break;
 
                     case 3: // GB
-                        searchVM.CalculatedFileSize = searchVM.FileSize * 1024 * 1024 * 1024;
+                        searchVM.CalculatedFileSize = (long)searchVM.FileSize * 1024 * 1024 * 1024;
                         break;
 
                     case 4: // TB
-                        searchVM.CalculatedFileSize = searchVM.FileSize * 1024 * 1024 * 1024 * 1024;
+                        searchVM.CalculatedFileSize = (long)searchVM.FileSize * 1024 * 1024 * 1024 * 1024;
                         break;
 
                     default: // bytes
