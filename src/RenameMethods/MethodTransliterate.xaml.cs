@@ -12,7 +12,7 @@ namespace WelvaTix.RenameMethods
     /// </summary>
     public partial class MethodTransliterate : BaseRenameMethod
     {
-        private MethodAddTextVM vm = new MethodAddTextVM() 
+        private MethodTransliterateVM vm = new MethodTransliterateVM() 
             {MethodName = "Transliterate"};
 
         public MethodTransliterate()
