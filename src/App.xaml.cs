@@ -15,9 +15,32 @@ namespace WelvaTix
         public static readonly bool IsPro = false;
         public static bool CancelRenaming = false;
 
+        /// <summary>
+        /// Started with the path of a rule file, the program runs that rule in batch mode, with no
+        /// window shown, and then shuts down.
+        /// </summary>
         private void Application_Startup(object sender, StartupEventArgs e)
         {
-            new MainWindow().Show();
+            if (e.Args.Length < 1)
+            {
+                new MainWindow().Show();
+                return;
+            }
+
+            IsBatchMode = true;
+            if (!IsPro)
+            {
+                WriteLog("This feature only allowed in Pro Version!");
+                Shutdown();
+                return;
+            }
+
+            MainWindow window = new MainWindow();
+            if (window.OpenSettings(e.Args[0]) && window.Search())
+            {
+                window.BatchRename();
+            }
+            Shutdown();
         }
 
         /// <summary>

@@ -267,6 +267,22 @@ namespace WelvaTix
                 MessageBox.Show("This feature only allowed in Pro Version!", "Save Settings", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
+
+            var od = new Microsoft.Win32.OpenFileDialog()
+            {
+                DefaultExt = ".xml",
+                Filter = "Rules Setting File (.xml)|*.xml",
+                InitialDirectory = lastFolder
+            };
+
+            if (od.ShowDialog() != true)
+            {
+                return;
+            }
+
+            lastFolder = Path.GetDirectoryName(od.FileName);
+
+            OpenSettings(od.FileName);
         }
 
         private void menuSaveRule_Click(object sender, RoutedEventArgs e)
@@ -634,8 +650,65 @@ namespace WelvaTix
             ShowMessage("Save Settings", string.Format("Settings file created : {0}", settingsFile));
         }
 
+        /// <summary>
+        /// Reads a file written by SaveSettings: the search settings go into the bound searchVM,
+        /// and the loaded steps replace those in the panel, in the order of the file.
+        /// </summary>
         public bool OpenSettings(string settingsFile)
         {
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(settingsFile);
+
+                XmlNode fileSelection = doc.SelectSingleNode("/TelvevexFileRenamer/FileSelection/*");
+                SearchVM loadedSearchVM = (SearchVM)DeSerializeObject(typeof(SearchVM), fileSelection.OuterXml);
+                if (loadedSearchVM == null)
+                    return false;
+
+                // The method type chosen in the combo box is not saved, so it is kept.
+                loadedSearchVM.SelectedMethodType = searchVM.SelectedMethodType;
+                loadedSearchVM.CopyTo(searchVM);
+
+                selectedMethods.Clear();
+                spSelectedMethods.Children.Clear();
+                foreach (XmlNode methodNode in doc.SelectNodes("/TelvevexFileRenamer/Methods/Method"))
+                {
+                    // The element name is the view model's type, and the method's type is that name
+                    // without "VM".
+                    XmlNode find = methodNode.SelectSingleNode("Find/*");
+                    MethodVM loadedMethodVM = (MethodVM)DeSerializeObject(Type.GetType(typeof(MethodVM).Namespace + "." + find.Name), find.OuterXml);
+                    if (loadedMethodVM == null)
+                        return false;
+
+                    Type methodType = Type.GetType(typeof(MethodVM).Namespace + "." + find.Name.Substring(0, find.Name.Length - 2));
+                    BaseRenameMethod method = (BaseRenameMethod)Activator.CreateInstance(methodType);
+                    loadedMethodVM.CopyTo(method.methodVM);
+
+                    XmlNode replace = methodNode.SelectSingleNode("Replace/*");
+                    if (replace != null)
+                    {
+                        ReplaceVM loadedReplaceVM = (ReplaceVM)DeSerializeObject(Type.GetType(typeof(ReplaceVM).Namespace + "." + replace.Name), replace.OuterXml);
+                        if (loadedReplaceVM == null)
+                            return false;
+
+                        ((ucReplaceMethods)method.FindName("ucReplace")).AfterDeSerialize(loadedReplaceVM);
+                    }
+
+                    // Added to the panel in batch mode too, because RenameTest and
+                    // VerifyMethodEntries read the steps from there.
+                    selectedMethods.Add(method);
+                    ucMethodContainer methodContainer = new ucMethodContainer(spSelectedMethods.Children, method);
+                    spSelectedMethods.Children.Add(methodContainer);
+                    methodContainer.ChangeOrder();
+                }
+            }
+            catch (Exception ex)
+            {
+                App.ShowError("Open settings file error!", ex);
+                return false;
+            }
+
             return true;
         }
 
