@@ -677,11 +677,12 @@ namespace WelvaTix
                     // The element name is the view model's type, and the method's type is that name
                     // without "VM".
                     XmlNode find = methodNode.SelectSingleNode("Find/*");
-                    MethodVM loadedMethodVM = (MethodVM)DeSerializeObject(Type.GetType(typeof(MethodVM).Namespace + "." + find.Name), find.OuterXml);
+                    string methodVMName = typeof(MethodVM).Namespace + "." + find.Name;
+                    MethodVM loadedMethodVM = (MethodVM)DeSerializeObject(Type.GetType(methodVMName), find.OuterXml);
                     if (loadedMethodVM == null)
                         return false;
 
-                    Type methodType = Type.GetType(typeof(MethodVM).Namespace + "." + find.Name.Substring(0, find.Name.Length - 2));
+                    Type methodType = Type.GetType(methodVMName.Substring(0, methodVMName.Length - 2));
                     BaseRenameMethod method = (BaseRenameMethod)Activator.CreateInstance(methodType);
                     loadedMethodVM.CopyTo(method.methodVM);
 
