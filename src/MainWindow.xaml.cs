@@ -809,7 +809,7 @@ namespace WelvaTix
                     // division is not truncated to an integer.
                     controller.SetProgress(i / count);
                     controller.SetMessage(string.Format("{0} ... {1}/{2}", entity.FileName, i, count));
-                    entity.Renamed = entity.Rename();
+                    entity.Renamed = await Task.Run(() => entity.Rename());
                 }
 
                 i++;

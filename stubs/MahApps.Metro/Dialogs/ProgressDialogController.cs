@@ -1,5 +1,6 @@
 // Stand-in for MahApps.Metro, which the package registry does not serve: a small window owned by
-// the calling window, with a message, a progress bar from 0 to 1 and a Cancel button.
+// the calling window, with a message, a progress bar from 0 to 1 and a Cancel button. Like a
+// MahApps dialog, it keeps the calling window from taking input until it is closed.
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,6 +9,7 @@ namespace MahApps.Metro.Controls.Dialogs
 {
     public class ProgressDialogController
     {
+        private readonly Window owner;
         private readonly Window window;
         private readonly TextBlock message;
         private readonly ProgressBar progress;
@@ -17,6 +19,7 @@ namespace MahApps.Metro.Controls.Dialogs
 
         internal ProgressDialogController(Window owner, string title, string text, bool isCancelable)
         {
+            this.owner = owner;
             message = new TextBlock { Text = text, Margin = new Thickness(5) };
             progress = new ProgressBar { Minimum = 0, Maximum = 1, Width = 350, Height = 20, Margin = new Thickness(5) };
             cancel = new Button { Content = "Cancel", Width = 80, Margin = new Thickness(5), HorizontalAlignment = HorizontalAlignment.Right };
@@ -38,6 +41,7 @@ namespace MahApps.Metro.Controls.Dialogs
                 WindowStartupLocation = WindowStartupLocation.CenterOwner
             };
             window.Show();
+            owner.IsEnabled = false;
         }
 
         public void SetCancelable(bool value)
@@ -57,6 +61,7 @@ namespace MahApps.Metro.Controls.Dialogs
 
         public Task CloseAsync()
         {
+            owner.IsEnabled = true;
             window.Close();
             return Task.FromResult(0);
         }
