@@ -957,6 +957,12 @@ namespace WelvaTix
                     }
                 }
             }
+            else
+            {
+                // A step after a failed one, or an empty name, may have left Renamed set. The
+                // extension was not appended, so renaming this item would drop it.
+                fileEntity.Renamed = false;
+            }
         }
 
         public bool VerifyMethodEntries()
