@@ -280,7 +280,11 @@ namespace WelvaTix
         try
         {
           // Only the creation time is written. FileDate is updated only after the write succeeds.
-          File.SetCreationTime(newPath, NewFileDate);
+          // File.SetCreationTime cannot open a directory on Windows, so folders take the Directory call.
+          if (IsFile)
+            File.SetCreationTime(newPath, NewFileDate);
+          else
+            Directory.SetCreationTime(newPath, NewFileDate);
           FileDate = NewFileDate;
         }
         catch (Exception exda)
