@@ -81,8 +81,8 @@ namespace WelvaTix.RenameMethods
             }
             bool replaceVerify = ucReplace.VerifyEntry();
 
-            VerifyMessage = ucReplace.VerifyMessage;
-            return replaceVerify;
+            VerifyMessage += ucReplace.VerifyMessage;
+            return replaceVerify && vm.NumberOfChars >= 1 && vm.StartPos >= 1;
         }
     }
 }

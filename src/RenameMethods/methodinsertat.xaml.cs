@@ -55,10 +55,9 @@ namespace WelvaTix.RenameMethods
             if (vm.StartPos < 1)            
                 VerifyMessage += "Enter valid start position! ";
             
-            // The replace result becomes the return value, and the start-position message is
-            // overwritten here.
-            var result = ucReplace.VerifyEntry();
-            VerifyMessage = ucReplace.VerifyMessage;
+            // Both checks count, and the replace message follows the start-position one.
+            var result = ucReplace.VerifyEntry() && vm.StartPos >= 1;
+            VerifyMessage += ucReplace.VerifyMessage;
 
             return result;
         }
