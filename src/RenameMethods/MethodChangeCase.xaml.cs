@@ -45,9 +45,10 @@ namespace WelvaTix.RenameMethods
             }
             if (vm.Capital)
             {
-                // Upper-cases the first character and lower-cases the rest. Substring(0, 1) throws
-                // when the name is empty.
-                fileEntity.NewFileName = textInfo.ToUpper(fileEntity.NewFileName.Substring(0, 1)) + textInfo.ToLower(fileEntity.NewFileName.Substring(1));
+                // Upper-cases the first character and lower-cases the rest. An empty name, left by
+                // an earlier step, stays empty.
+                if (fileEntity.NewFileName.Length > 0)
+                    fileEntity.NewFileName = textInfo.ToUpper(fileEntity.NewFileName.Substring(0, 1)) + textInfo.ToLower(fileEntity.NewFileName.Substring(1));
                 return true;
             }
             if (vm.Title)
@@ -60,12 +61,9 @@ namespace WelvaTix.RenameMethods
             return false;
         }
 
-        /// <summary>
-        /// VerifyMessage is appended to without being cleared first, so messages build up over
-        /// repeated checks.
-        /// </summary>
         public override bool VerifyEntry()
         {
+            VerifyMessage = string.Empty;
             bool result = vm.UpperCase || vm.LowerCase || vm.Capital || vm.Title;
 
             if(!result)

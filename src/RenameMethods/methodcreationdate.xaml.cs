@@ -37,7 +37,7 @@ namespace WelvaTix.RenameMethods
             // The guard catches the default DateTime value when no date is selected.
             if (vm.CreationDate == DateTime.MinValue)
             {
-                VerifyMessage += "Select Date for the Creation Date Change!";
+                VerifyMessage = "Select Date for the Creation Date Change!";
                 return false;
             }
             return true;
