@@ -51,6 +51,7 @@ namespace WelvaTix
           return;
         }
         txtPath.Text = dialog.SelectedPath;
+        lastPath = dialog.SelectedPath;
       }
     }
 
