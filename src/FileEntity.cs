@@ -280,7 +280,8 @@ namespace WelvaTix
         try
         {
           // Only the creation time is written. FileDate is updated only after the write succeeds.
-          // File.SetCreationTime cannot open a directory on Windows, so folders take the Directory call.
+          // File.SetCreationTime cannot open a directory on Windows, so folders take the Directory
+          // call.
           if (IsFile)
             File.SetCreationTime(newPath, NewFileDate);
           else
