@@ -28,12 +28,12 @@ namespace WelvaTix.Start
         {
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
             AssemblyName assemblyName = new AssemblyName(args.Name);
-            var embResName = new List<string>(executingAssembly.GetManifestResourceNames());
-            var path = assemblyName.Name + ".dll";
-            var embUn = embResName.Where(ern => ern.EndsWith(path)).FirstOrDefault();
-            if (!string.IsNullOrWhiteSpace(embUn))
+            var resourceNames = new List<string>(executingAssembly.GetManifestResourceNames());
+            var dllName = assemblyName.Name + ".dll";
+            var resourceName = resourceNames.Where(name => name.EndsWith(dllName)).FirstOrDefault();
+            if (!string.IsNullOrWhiteSpace(resourceName))
             {
-                using (Stream stream = executingAssembly.GetManifestResourceStream(embUn))
+                using (Stream stream = executingAssembly.GetManifestResourceStream(resourceName))
                 {
                     byte[] assemblyData = new byte[stream.Length];
                     stream.Read(assemblyData, 0, assemblyData.Length);
