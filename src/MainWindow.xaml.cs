@@ -287,8 +287,6 @@ namespace WelvaTix
 
         private void menuSaveRule_Click(object sender, RoutedEventArgs e)
         {
-            string settingsFile = "test.xml";
-
             var sd = new Microsoft.Win32.SaveFileDialog()
             {
                 FileName = "RuleSetting",
@@ -303,10 +301,9 @@ namespace WelvaTix
                 return;
             }
 
-            settingsFile = sd.FileName;
             lastFolder = Path.GetDirectoryName(sd.FileName);
 
-            App.mainWindow.SaveSettings(settingsFile);
+            App.mainWindow.SaveSettings(sd.FileName);
         }
 
         private void menuExit_Click(object sender, RoutedEventArgs e)
@@ -428,9 +425,9 @@ namespace WelvaTix
 
         private void SelectDirectories()
         {
-            foreach (string file in Directory.GetDirectories(searchVM.WorkPath, searchVM.SearchFilter, searchVM.SearchIn == SearchInIndexTypes.SearchInFolder ? SearchOption.TopDirectoryOnly : SearchOption.AllDirectories))
+            foreach (string directory in Directory.GetDirectories(searchVM.WorkPath, searchVM.SearchFilter, searchVM.SearchIn == SearchInIndexTypes.SearchInFolder ? SearchOption.TopDirectoryOnly : SearchOption.AllDirectories))
             {
-                DirectoryInfo info = new DirectoryInfo(file);
+                DirectoryInfo info = new DirectoryInfo(directory);
                 if (VerifyCreationDate(info.CreationTime) && VerifyAttributes(info.Attributes))
                 {
                     FileEntity entity = new FileEntity();
@@ -455,7 +452,7 @@ namespace WelvaTix
             }
         }
 
-        private bool VerifyFileSize(long Length)
+        private bool VerifyFileSize(long length)
         {
             if (searchVM.FileSizeCheck)
             {
@@ -465,19 +462,19 @@ namespace WelvaTix
                         // Type 0 keeps files up to the limit, type 1 keeps only an exact size, and
                         // type 2 keeps files of at least the limit. Any other type applies no size
                         // filter.
-                        if (Length > searchVM.CalculatedFileSize)
+                        if (length > searchVM.CalculatedFileSize)
                         {
                             return false;
                         }
                         break;
                     case 1:
-                        if (Length != searchVM.CalculatedFileSize)
+                        if (length != searchVM.CalculatedFileSize)
                         {
                             return false;
                         }
                         break;
                     case 2:
-                        if (Length < searchVM.CalculatedFileSize)
+                        if (length < searchVM.CalculatedFileSize)
                         {
                             return false;
                         }
@@ -1038,11 +1035,11 @@ namespace WelvaTix
 
             // If the entry assembly has no location, eulaFile stays a bare name, and acceptance is
             // saved in the current folder without checking for an existing copy.
-            string appTempFolder = System.Reflection.Assembly.GetEntryAssembly().Location;
-            if (!string.IsNullOrWhiteSpace(appTempFolder))
+            string appFolder = System.Reflection.Assembly.GetEntryAssembly().Location;
+            if (!string.IsNullOrWhiteSpace(appFolder))
             {
-                appTempFolder = Path.GetDirectoryName(appTempFolder);
-                eulaFile = Path.Combine(appTempFolder, "eula.txt");
+                appFolder = Path.GetDirectoryName(appFolder);
+                eulaFile = Path.Combine(appFolder, "eula.txt");
 
                 // An existing copy next to the executable counts as already accepted, so the
                 // dialog is skipped.
@@ -1063,9 +1060,7 @@ namespace WelvaTix
             if (!string.IsNullOrWhiteSpace(eula))
             {
                 DialogEULA eulaDialog = new DialogEULA(eula);
-                bool b = eulaDialog.ShowDialog() == true;
-
-                if (b)
+                if (eulaDialog.ShowDialog() == true)
                 {
                     // Accepting writes the text to eulaFile, which suppresses the dialog on the
                     // next start. Declining shuts the application down.
