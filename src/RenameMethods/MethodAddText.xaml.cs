@@ -29,15 +29,15 @@ namespace WelvaTix.RenameMethods
         /// </summary>
         public override bool Rename(FileEntity fileEntity)
         {
-            string method = ucReplace.GetReplace(fileEntity);
+            string replace = ucReplace.GetReplace(fileEntity);
 
             if(vm.InsertFront)
             {
-                fileEntity.NewFileName = method + fileEntity.NewFileName;
+                fileEntity.NewFileName = replace + fileEntity.NewFileName;
             }
             else
             {
-                fileEntity.NewFileName = fileEntity.NewFileName + method;
+                fileEntity.NewFileName = fileEntity.NewFileName + replace;
             }
             return fileEntity.NewFileName != fileEntity.FileName;
         }
