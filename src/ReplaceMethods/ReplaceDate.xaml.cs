@@ -124,20 +124,20 @@ namespace WelvaTix.ReplaceMethods
     {
       // Verifies by doing a trial format with no file, so a bad format or an adjustment out of
       // range shows up as a message instead of an error during renaming.
-      bool bRV = true;
+      bool result = true;
       VerifyMessage = string.Empty;
 
       try
       {
-        var rep = GetReplace(null);
+        GetReplace(null);
       }
       catch (Exception exc)
       {
         VerifyMessage = VerifyMessage + exc.Message;
-        bRV = false;
+        result = false;
       }
 
-      return bRV;
+      return result;
     }
   }
 }

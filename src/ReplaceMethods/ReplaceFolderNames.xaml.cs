@@ -29,29 +29,29 @@ namespace WelvaTix.ReplaceMethods
 
         /// <summary>
         /// Walks up from the file path, prepending each name. Example: "C:\a\b\c.txt" with
-        /// FolderCount 2 gives "b_c.txt" with separator "_".
+        /// FolderCount 2 gives "a_b" with separator "_".
         /// </summary>
         public override string GetReplace(FileEntity fileEntity)
         {
             string path = fileEntity.FilePath;
-            string folderversions = string.Empty;
-            string folderversion = string.Empty;
+            string folderNames = string.Empty;
+            string folderName = string.Empty;
             for (int i = 0; i < vm.FolderCount; i++)
             {
-                folderversion = System.IO.Path.GetFileName(path);
+                folderName = System.IO.Path.GetFileName(path);
                 // Stops early at the root, where GetFileName returns an empty string, so a large
                 // count never fails.
-                if (string.IsNullOrWhiteSpace(folderversion))
+                if (string.IsNullOrWhiteSpace(folderName))
                     break;
                                 
                 // The separator only goes between names, never before the first or after the last.
-                if (!string.IsNullOrWhiteSpace(folderversions))
-                    folderversions = txtSeparator.Text + folderversions;
-                folderversions = folderversion + folderversions;
+                if (!string.IsNullOrWhiteSpace(folderNames))
+                    folderNames = txtSeparator.Text + folderNames;
+                folderNames = folderName + folderNames;
 
                 path = System.IO.Path.GetDirectoryName(path);
             }
-            return folderversions;
+            return folderNames;
         }
 
         public override bool VerifyEntry()

@@ -41,13 +41,13 @@ namespace WelvaTix.ReplaceMethods
         /// </summary>
         public void AfterDeSerialize(ReplaceVM loadedVM)
         {
-            foreach (var RenameListEntry in ReplaceList)
+            foreach (var replaceEntry in ReplaceList)
             {
-                if (RenameListEntry.Value.replaceVM.GetType() == loadedVM.GetType())
+                if (replaceEntry.Value.replaceVM.GetType() == loadedVM.GetType())
                 {
-                    replaceMethod = RenameListEntry.Value;
+                    replaceMethod = replaceEntry.Value;
                     loadedVM.CopyTo(replaceMethod.replaceVM);
-                    cbReplaceMethods.SelectedValue = RenameListEntry.Key;
+                    cbReplaceMethods.SelectedValue = replaceEntry.Key;
                     break;
                 }
             }
